@@ -1,0 +1,4 @@
+// Stands in for the JSON library: only the namespace that OneSignalPlatform.cs imports.
+namespace SimpleJSON
+{
+}
