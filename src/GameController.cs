@@ -58,7 +58,7 @@ public class GameController : MonoBehaviour
         yield return new WaitForSeconds(1f);
         player.Die();
         player.transform.position = CurrentCheckpoint;
-        player.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        player.GetComponent<Rigidbody2D>().velocity = Vector3.zero;
         if (player.IsDefault)
         {
             player.ChangeBig();

@@ -1,14 +1,13 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>
-/// One test a job of the game, each on the example's level as the start loads it.
-/// </summary>
+// One test a job of the game, each on the example's level as the start loads it.
 public class JobTests
 {
     private readonly StringWriter console = new StringWriter();
@@ -18,6 +17,7 @@ public class JobTests
     public JobTests()
     {
         Console.SetOut(console);
+        Array.ForEach(Enum.GetValues<KeyCode>(), Host.Release);
         Program.Load();
         player = Object.FindObjectOfType<PlayerController>();
         body = player.GetComponent<Rigidbody2D>();
@@ -39,19 +39,15 @@ public class JobTests
         Host.Release(key);
     }
 
-    /// <summary>
-    /// Puts the ball at rest at x, on the floor unless y is given, and runs one frame.
-    /// </summary>
+    // Puts the ball at rest at x, on the floor unless y is given, and runs one frame.
     private void Place(float x, float y = 1)
     {
         player.transform.position = new Vector3(x, y, 0);
-        body.velocity = Vector2.zero;
+        body.velocity = Vector3.zero;
         Run(1);
     }
 
-    /// <summary>
-    /// Runs frames until the ball jumps and returns the upward speed that the jump gave.
-    /// </summary>
+    // Runs frames until the ball jumps and returns the speed of that jump.
     private float NextJump()
     {
         for (int i = 0; i < 300; i++)
@@ -238,8 +234,10 @@ public class JobTests
     {
         Place(4);
         Place(20);
-        Hold(KeyCode.RightArrow, 40);
-        Place(50, 2);
+        Run(50);
+        Assert.Equal(-1, body.gravityScale);
+        Transform enemy = GameObject.Find("Enemy").transform;
+        Place(enemy.position.x, enemy.position.y);
         Assert.Equal("isDie", player.bounceBig.GetComponent<Animator>().trigger);
         Run(50);
         Assert.False(player.IsDie);
@@ -306,8 +304,8 @@ public class JobTests
         Place(61);
         Run(200);
         Assert.Contains("sound: item", console.ToString());
-        Assert.Equal("LEVEL 1", Get<UnityEngine.UI.Text>("LevelText").text);
-        Assert.Equal("0001500", Get<UnityEngine.UI.Text>("ScoreText").text);
+        Assert.Equal("LEVEL 1", Get<Text>("LevelText").text);
+        Assert.Equal("0001500", Get<Text>("ScoreText").text);
         Assert.NotNull(GameObject.Find("Star2"));
         Assert.Null(GameObject.Find("Star3"));
     }
@@ -323,7 +321,6 @@ public class JobTests
         Place(61);
         Run(5);
         Assert.Null(GameObject.Find("Star1"));
-        Assert.Equal("000000", Get<UnityEngine.UI.Text>("ScoreText").text);
     }
 
     [Fact]

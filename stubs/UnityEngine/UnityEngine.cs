@@ -73,9 +73,7 @@ namespace UnityEngine
             return coroutine;
         }
 
-        /// <summary>
-        /// Sends a message by name, private handlers too, to every script of an active object.
-        /// </summary>
+        // A message goes by name, private handlers too, to every script of an active object.
         internal static void Send(GameObject target, string message, object argument)
         {
             if (target && target.activeInHierarchy)
@@ -272,7 +270,7 @@ namespace UnityEngine
         /// </summary>
         public void Translate(Vector3 translation)
         {
-            float angle = eulerAngles.z * Mathf.Deg2Rad;
+            double angle = eulerAngles.z * Math.PI / 180;
             float cos = (float)Math.Cos(angle), sin = (float)Math.Sin(angle);
             localPosition += new Vector3(translation.x * cos - translation.y * sin, translation.x * sin + translation.y * cos, translation.z);
         }
@@ -296,11 +294,6 @@ namespace UnityEngine
         {
             this.x = x;
             this.y = y;
-        }
-
-        public static Vector2 zero
-        {
-            get { return new Vector2(0, 0); }
         }
 
         public static implicit operator Vector2(Vector3 v)
@@ -410,8 +403,6 @@ namespace UnityEngine
 
     public static class Mathf
     {
-        public const float Deg2Rad = (float)Math.PI / 180;
-
         public static float Round(float f)
         {
             return (float)Math.Round(f);
@@ -558,10 +549,8 @@ namespace UnityEngine
             return Boxes().FirstOrDefault(b => (layerMask & 1 << b.gameObject.layer) != 0 && Distance(b, point) <= radius);
         }
 
-        /// <summary>
-        /// Moves each body by gravity and velocity, flush against solid boxes, then sends the contact
-        /// messages of the pairs that came to touch or parted.
-        /// </summary>
+        // Moves each body by gravity and velocity, then sends the messages of the pairs of boxes that
+        // came to touch or parted.
         internal static void Step()
         {
             List<BoxCollider2D> boxes = Boxes();
@@ -607,10 +596,7 @@ namespace UnityEngine
             return Object.FindObjectsOfType<BoxCollider2D>().ToList();
         }
 
-        /// <summary>
-        /// Moves along one axis; a solid box that stops the move leaves the mover flush against it and
-        /// returns 0 for that component of the velocity.
-        /// </summary>
+        // Moves along one axis; a solid box in the way stops the mover flush and zeroes that velocity.
         private static float Slide(Transform mover, BoxCollider2D box, List<BoxCollider2D> boxes, float step, bool vertical)
         {
             Vector3 position = mover.position;
