@@ -194,7 +194,10 @@ public class PlayerController : MonoBehaviour
     public void ChangeBig()
     {
         isBig = true;
-        jumpForce = 15f;
+        if (!isReverse)
+        {
+            jumpForce = 15f;
+        }
         speed = 6f;
         bounceSmall.SetActive(false);
         bounceBig.SetActive(true);
@@ -241,7 +244,7 @@ public class PlayerController : MonoBehaviour
     IEnumerator PowerDown()
     {
         yield return new WaitForSeconds(3f);
-        speed = 5;
+        speed = isBig ? 6f : 5.5f;
     }
 
     public void Spring(float jumpForceIncre)
@@ -280,7 +283,7 @@ public class PlayerController : MonoBehaviour
     {
         isReverse = false;
         myRigidbody.gravityScale = 2;
-        jumpForce = 12f;
+        jumpForce = isBig ? 15f : 12.5f;
         groundCheck.transform.localPosition = groundCheckDefault;
     }
 }

@@ -62,25 +62,29 @@ public class WinMenuController : MonoBehaviour
     IEnumerator SetScore(int scoreAdd, int add, int score)
     {
         string tmp = string.Empty;
-        // The padding is picked from the final score, so only the final text is 7 characters. For
-        // example, 2550 shows "0002550", while earlier smaller values show shorter.
-        if (score < 100)
+        // The padding is picked from the value shown, so every text is 7 characters. For example,
+        // 2550 shows "0002550".
+        if (scoreAdd < 10)
+        {
+            tmp = "000000";
+        }
+        else if (scoreAdd < 100)
         {
             tmp = "00000";
         }
-        else if (score < 1000)
+        else if (scoreAdd < 1000)
         {
             tmp = "0000";
         }
-        else if (score < 10000)
+        else if (scoreAdd < 10000)
         {
             tmp = "000";
         }
-        else if (score < 100000)
+        else if (scoreAdd < 100000)
         {
             tmp = "00";
         }
-        else if (score < 1000000)
+        else if (scoreAdd < 1000000)
         {
             tmp = "0";
         }

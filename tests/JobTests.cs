@@ -129,7 +129,7 @@ public class JobTests
         Run(150);
         Assert.Equal(string.Empty, Countdown);
         Hold(KeyCode.RightArrow, 5);
-        Assert.Equal(5f, body.velocity.x);
+        Assert.Equal(5.5f, body.velocity.x);
     }
 
     [Fact]
@@ -149,7 +149,10 @@ public class JobTests
     [Fact]
     public void ReserveTurnsGravityUpwardForThirteenSeconds()
     {
+        // No spring, so only the ball itself sets its jump force.
+        Object.Destroy(GameObject.Find("Spring"));
         Place(20);
+        player.ChangeBig();
         Assert.Equal("13", Countdown);
         Assert.Equal(-1, body.gravityScale);
         Assert.Equal(0.95f, player.groundCheck.localPosition.y, 4);
@@ -160,6 +163,9 @@ public class JobTests
         Run(550);
         Assert.Equal(2, body.gravityScale);
         Assert.Equal(-0.55f, player.groundCheck.localPosition.y, 4);
+        Place(18);
+        Hold(KeyCode.UpArrow, 1);
+        Assert.Equal(15f, body.velocity.y);
     }
 
     [Fact]
