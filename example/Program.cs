@@ -66,7 +66,7 @@ public static class Program
         SceneManager.LoadScene("level1");
     }
 
-    private static void Run(int frames)
+    public static void Run(int frames)
     {
         for (int i = 0; i < frames; i++)
         {

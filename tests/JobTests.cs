@@ -3,6 +3,7 @@ using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Program;
 using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,14 +23,6 @@ public class JobTests
         player = Object.FindObjectOfType<PlayerController>();
         body = player.GetComponent<Rigidbody2D>();
         Run(2);
-    }
-
-    private static void Run(int frames)
-    {
-        for (int i = 0; i < frames; i++)
-        {
-            Host.Frame();
-        }
     }
 
     private static void Hold(KeyCode key, int frames)
