@@ -25,7 +25,7 @@ public class PlayerController : MonoBehaviour
     public GameObject bounceBig;
     private float jumpForce;
     private float speed = 5.5f;
-    private float timeReserve;
+    private float timeReverse;
     private Rigidbody2D myRigidbody;
 
     public bool IsDefault
@@ -138,9 +138,9 @@ public class PlayerController : MonoBehaviour
 
             // The reverse timer counts down only while positive. Once it reaches zero with
             // reversal on, normal gravity comes back.
-            if (timeReserve > 0)
+            if (timeReverse > 0)
             {
-                timeReserve -= Time.deltaTime;
+                timeReverse -= Time.deltaTime;
             }
             else if (isReverse)
             {
@@ -264,8 +264,8 @@ public class PlayerController : MonoBehaviour
             myRigidbody.gravityScale = -1f;
             jumpForce = -8f;
             groundCheck.transform.localPosition = new Vector3(groundCheck.transform.localPosition.x, groundCheck.transform.localPosition.y + 1.5f, groundCheck.transform.localPosition.z);
-            timeReserve = 13f;
-            GameController.Instance.Countdown(timeReserve);
+            timeReverse = 13f;
+            GameController.Instance.Countdown(timeReverse);
         }
     }
 
@@ -275,7 +275,7 @@ public class PlayerController : MonoBehaviour
         isMoveRight = false;
         isJump = false;
         isFly = false;
-        timeReserve = 0;
+        timeReverse = 0;
         DefaultPlayer();
     }
 
