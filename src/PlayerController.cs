@@ -247,9 +247,9 @@ public class PlayerController : MonoBehaviour
         speed = isBig ? 6f : 5.5f;
     }
 
-    public void Spring(float jumpForceIncre)
+    public void Spring(float force)
     {
-        jumpForce = jumpForceIncre;
+        jumpForce = force;
     }
 
     public void PlayerReverse()
