@@ -59,47 +59,47 @@ public class WinMenuController : MonoBehaviour
         }
     }
 
-    IEnumerator SetScore(int scoreAdd, int add, int score)
+    IEnumerator SetScore(int shownScore, int step, int score)
     {
-        string tmp = string.Empty;
+        string padding = string.Empty;
         // The padding is picked from the value shown, so every text is 7 characters. For example,
         // 2550 shows "0002550".
-        if (scoreAdd < 10)
+        if (shownScore < 10)
         {
-            tmp = "000000";
+            padding = "000000";
         }
-        else if (scoreAdd < 100)
+        else if (shownScore < 100)
         {
-            tmp = "00000";
+            padding = "00000";
         }
-        else if (scoreAdd < 1000)
+        else if (shownScore < 1000)
         {
-            tmp = "0000";
+            padding = "0000";
         }
-        else if (scoreAdd < 10000)
+        else if (shownScore < 10000)
         {
-            tmp = "000";
+            padding = "000";
         }
-        else if (scoreAdd < 100000)
+        else if (shownScore < 100000)
         {
-            tmp = "00";
+            padding = "00";
         }
-        else if (scoreAdd < 1000000)
+        else if (shownScore < 1000000)
         {
-            tmp = "0";
+            padding = "0";
         }
         else
         {
-            tmp = string.Empty;
+            padding = string.Empty;
         }
 
 
-        scoreText.text = tmp + scoreAdd;
+        scoreText.text = padding + shownScore;
         yield return new WaitForSeconds(0.01f);
-        if (scoreAdd < score)
+        if (shownScore < score)
         {
             // Min clamps the last step, so the count always ends exactly on the score.
-            StartCoroutine(SetScore(Mathf.Min(scoreAdd + add, score), add, score));
+            StartCoroutine(SetScore(Mathf.Min(shownScore + step, score), step, score));
         }
     }
 
