@@ -107,7 +107,7 @@ public class WinMenuController : MonoBehaviour
     {
         AdmobController.Instance.ShowInterstitial();
         // A scene named "level" plus the next number must be in the build for the load to work.
-        int level = (PlayerPrefs.GetInt("CurrentLevel")) + 1;
+        int level = PlayerPrefs.GetInt("CurrentLevel") + 1;
         PlayerPrefs.SetInt("CurrentLevel", level);
         SceneManager.LoadScene("level" + level);
     }
