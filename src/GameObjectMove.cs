@@ -6,10 +6,10 @@ public class GameObjectMove : MonoBehaviour
     public Vector3 endPoint;
     private Vector3 currentPos;
     public bool isMove = false;
-    private float increment = 0f;
+    private float progress = 0f;
     public float incre;
     public float delay;
-    private float tmpDelay;
+    private float delayLeft;
 
     void Start()
     {
@@ -19,29 +19,29 @@ public class GameObjectMove : MonoBehaviour
         {
             incre = 0.03f;
         }
-        tmpDelay = delay;
+        delayLeft = delay;
     }
 
     void Update()
     {
         if (isMove)
         {
-            if (tmpDelay > 0)
+            if (delayLeft > 0)
             {
-                tmpDelay -= Time.deltaTime;
+                delayLeft -= Time.deltaTime;
             }
             else
             {
-                increment += incre;
-                currentPos = Vector3.Lerp(startPoint, endPoint, increment);
+                progress += incre;
+                currentPos = Vector3.Lerp(startPoint, endPoint, progress);
                 transform.localPosition = currentPos;
                 // Lerp clamps at 1, so endPoint is reached exactly. The endpoints then swap for
                 // the return trip, and isMove must be set again to start it after the delay.
                 if (transform.localPosition == endPoint)
                 {
-                    increment = 0f;
+                    progress = 0f;
                     isMove = false;
-                    tmpDelay = delay;
+                    delayLeft = delay;
                     Vector3 tmp = startPoint;
                     startPoint = endPoint;
                     endPoint = tmp;
